@@ -1,0 +1,41 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// Handles the first language choice and moves on to the start menu.
+/// </summary>
+public class LanguageSelectorScreen : MonoBehaviour
+{
+   
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+
+    /// <summary>
+    /// Stores the choice for this session and in PlayerPrefs, and marks that the first-time choice
+    /// has been made.
+    /// </summary>
+    public void ChooseLanguageFirstTime(string language)
+    {
+        Game_Manager.languageSelected = language;
+
+        // These keys are written here so later launches can read them back.
+        PlayerPrefs.SetString("LanguageSelected", language);
+        PlayerPrefs.SetInt("LanguageFirstTime", 1);
+
+        // Loading is asynchronous, so this object is hidden at once rather than waiting for the
+        // new scene.
+        SceneManager.LoadSceneAsync("StartMenu");
+
+        this.gameObject.SetActive(false);
+    }
+}

@@ -36,11 +36,6 @@ public class Chest_Controller : MonoBehaviour
             chestImage_Image [i] = GameObject.Find ("ChestImage_" + i).GetComponent<Image> ();
             chestText_Text [i] = GameObject.Find ("ChestText_" + i).GetComponent<Text> ();
         }
-
-        // Reallocating here throws away any values set in the Inspector, so a chest starts empty
-        // unless they are set later.
-        itemName = new string[4];
-        itemQnt = new int[4];
     }
         
     void Update()

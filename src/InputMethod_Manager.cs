@@ -341,7 +341,7 @@ public class InputMethod_Manager : MonoBehaviour
 
                 if (Input.GetKeyDown(KeyCode.Escape) || Input.GetKeyDown(KeyCode.Joystick1Button1)){
                      
-                    game_Manager.stage = 11;
+                    game_Manager.stage = 2;
 
                 }
             }

@@ -11,7 +11,12 @@ public class LanguageSelectorScreen : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        
+        // A language chosen on an earlier launch is used again and the start menu opens at once.
+        if (PlayerPrefs.GetInt("LanguageFirstTime") == 1)
+        {
+            Game_Manager.languageSelected = PlayerPrefs.GetString("LanguageSelected");
+            SceneManager.LoadScene("StartMenu");
+        }
     }
 
     // Update is called once per frame

@@ -5,9 +5,17 @@ using UnityEngine;
 /// </summary>
 public class Load_Manager : MonoBehaviour
 {
+    public string adventureSaveName;
+
     // Start is called before the first frame update
     void Start()
     {
+        // With nothing saved a new adventure keeps the scene's starting values.
+        if (PlayerPrefs.GetInt(adventureSaveName) == 0)
+        {
+            return;
+        }
+
         // Expects exactly one object tagged "Player", one "Char02" and one "Manager"; a missing
         // one throws a null reference here or below.
         GameObject player = GameObject.FindGameObjectWithTag("Player");

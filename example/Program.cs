@@ -36,6 +36,12 @@ public static class Example
     {
         string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (w.Length == 0 || w[0].StartsWith("#")) return;
+        try { Command(w, line); }
+        catch (Exception e) { Host.Log("host: " + line + ": " + e.Message); }
+    }
+
+    static void Command(string[] w, string line)
+    {
         string arg = w.Length > 1 ? w[1] : null;
         switch (w[0])
         {
@@ -78,7 +84,7 @@ public static class Example
     static void Print(string name, string member)
     {
         GameObject go = Host.FindAny(name);
-        if (member == null)
+        if (member == null || go == null)
         {
             Host.Log(name + (go == null ? " missing" : go.activeInHierarchy ? " active" : " inactive"));
             return;

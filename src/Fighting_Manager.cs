@@ -447,6 +447,8 @@ public class Fighting_Manager : MonoBehaviour
                         battleWon = false;
                         panel_Fight_Win_Animator.SetBool("On", false);
                         uI_Freemode.SetActive(true);
+                        uI_Fighting.SetActive(false);
+                        timerToWin = 0;
                     }
                 }
             }
@@ -502,6 +504,8 @@ public class Fighting_Manager : MonoBehaviour
                         battleWon = false;
                         panel_Fight_Lose_Animator.SetBool("On", false);
                         uI_Freemode.SetActive(true);
+                        uI_Fighting.SetActive(false);
+                        timerToWin = 0;
                     }
                 }
             }
@@ -1302,7 +1306,7 @@ public class Fighting_Manager : MonoBehaviour
     /// </summary>
     private void SetQueueColor()
     {
-        for (int i = 1; i <= fightQnt - playerPossibleQnt - 1; i++)
+        for (int i = 1; i <= enemyPossibleQnt; i++)
         {
             if (i <= playerPossibleQnt)
             {
@@ -1512,6 +1516,24 @@ public class Fighting_Manager : MonoBehaviour
         else if (!panel_F_RunFromBattle_Animator.GetBool("On"))
         {
             panel_F_RunFromBattle_Animator.SetBool("On", true);
+        }
+    }
+
+    /// <summary>
+    /// Confirm button of the run panel: the battle ends as not won, the group stays, and RunOff
+    /// takes the party back to free roam. RunOff never resets its timer, so it is reset here.
+    /// </summary>
+    public void RunAway()
+    {
+        if (battleStarted && !battleFinished && ableToRun)
+        {
+            panel_F_RunFromBattle_Animator.SetBool("On", false);
+            battleStarted = false;
+            fighting_Start.fightWon = false;
+            fighting_Start.fightEnded = true;
+            music_Manager.changeMusicFreeRoam = true;
+            timerToRunOff = 0;
+            runOff = true;
         }
     }
 

@@ -40,11 +40,12 @@ public class Play
         return this;
     }
 
-    public string Print(string line)
+    /// <summary>The value that a print command shows; with whole set, the object's state.</summary>
+    public string Print(string line, bool whole = false)
     {
-        Log.Clear();
         Example.Run("print " + line);
-        return Log[^1].Substring(Log[^1].IndexOf(" = ") + 3);
+        string shown = Log[^1];
+        return whole ? shown.Substring(line.Length + 1) : shown.Substring(shown.IndexOf(" = ") + 3);
     }
 
     public static T Get<T>(string name) where T : Component => Example.Find(name).GetComponent<T>();

@@ -119,7 +119,7 @@ public class Bird_Controller : MonoBehaviour
 
             thisAudioSource.volume -= 0.2f * Time.deltaTime;
 
-            if (thisSpriteRenderer[0].color.a == 0)
+            if (thisSpriteRenderer[0].color.a <= 0)
             {
                 Destroy(gameObject);
             }

@@ -37,6 +37,7 @@ public class Talk_Manager : MonoBehaviour
         {
             talkNumber = 0;
             endOfTalk = false;
+            talker = lastTalker = null;
         }
     }
 

@@ -8,6 +8,7 @@ public class ActionBalloon_Manager : MonoBehaviour
 {
     public bool actionBalloonActive;
     bool lastActionBalloonActive;
+    GameObject actionObject;
 
     Animator actionBalloonAnim;
     Animator panel_inputAvailableAnim;
@@ -20,6 +21,12 @@ public class ActionBalloon_Manager : MonoBehaviour
 
     void Update()
     {
+        // An object taken or used up while the player stands in it leaves no trigger behind.
+        if (actionObject == null)
+        {
+            actionBalloonActive = false;
+        }
+
         if (actionBalloonActive != lastActionBalloonActive)
         {
             lastActionBalloonActive = actionBalloonActive;
@@ -43,6 +50,7 @@ public class ActionBalloon_Manager : MonoBehaviour
     {
         if (ActsOnInput(coll.gameObject))
         {
+            actionObject = coll.gameObject;
             actionBalloonActive = true;
         }
     }
@@ -51,6 +59,7 @@ public class ActionBalloon_Manager : MonoBehaviour
     {
         if (ActsOnInput(coll.gameObject))
         {
+            actionObject = null;
             actionBalloonActive = false;
         }
     }

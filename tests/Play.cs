@@ -31,6 +31,8 @@ public class Play
         Game_Manager.languageSelected = "EN_US";
         Characters_Manager.partyFollowPlayer = true;
         Teleporter_Manager.mayChangeRegion = true;
+        Teleporter_Manager.NextRegion = null;
+        Teleporter_Manager.transitionRegion = false;
         MiniGolf_Manager.holeNumber = 1;
     }
 

@@ -136,6 +136,7 @@ public class FightTests
         Assert.Equal(energy + 10, fm.playerEnergy[y]);
         Assert.Equal(1, Play.Get<Inventory_Manager>("Manager").itemQnt[1]);
         Assert.Equal((life + 10).ToString(), play.Print($"PlayerPanel_{y}/FT_Life(Clone)/Text_Value Text.text"));
+        Assert.Equal((energy + 10).ToString(), play.Print($"PlayerPanel_{y}/FT_Energy(Clone)/Text_Value Text.text"));
 
         play.Run("wait 8.5");
         Punch(play);

@@ -1,43 +1,6 @@
-using UnityEngine;
-using UnityEngine.UI;
-
 /// <summary>
-/// Life widget of a party member in battle (prefab Fighting/FT/FT_Life). Fighting_Manager passes
-/// the numbers again and calls SetTexts after every change.
+/// Life widget of a party member in battle (prefab Fighting/FT/FT_Life).
 /// </summary>
-public class FT_Life_Player : MonoBehaviour
+public class FT_Life_Player : FT_PartyStat
 {
-    // Prefab children: Text "Text_Value" shows the life, Text "Text_Max" shows "/" + max life.
-    private Text text_Value_Text;
-    private Text text_Max_Text;
-
-    private int value;
-    private int max;
-
-    private void Awake()
-    {
-        foreach (Text text in GetComponentsInChildren<Text>())
-        {
-            if (text.gameObject.name == "Text_Value")
-            {
-                text_Value_Text = text;
-            }
-            else if (text.gameObject.name == "Text_Max")
-            {
-                text_Max_Text = text;
-            }
-        }
-    }
-
-    public void ManualStart(int value, int max)
-    {
-        this.value = value;
-        this.max = max;
-    }
-
-    public void SetTexts()
-    {
-        text_Value_Text.text = value.ToString();
-        text_Max_Text.text = "/" + max.ToString();
-    }
 }

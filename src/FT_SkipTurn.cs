@@ -1,44 +1,11 @@
-using UnityEngine;
-using UnityEngine.UI;
-
 /// <summary>
-/// Stun badge on an enemy's panel (prefab Fighting/FT/FT_Goblin_a_Stunned). It follows
-/// Fighting_Manager.fightOrderSkipTurn for its fight-order slot and goes when no turn is left.
+/// Stun badge on an enemy's panel (prefab Fighting/FT/FT_Goblin_a_Stunned), following
+/// Fighting_Manager.fightOrderSkipTurn.
 /// </summary>
-public class FT_SkipTurn : MonoBehaviour
+public class FT_SkipTurn : FT_TurnBadge
 {
-    private Fighting_Manager fighting_Manager;
-
-    // Prefab child: one Text (named "Text_Turns") that shows the turns left.
-    private Text text_Turns_Text;
-
-    private int fighterSlot;
-
-    private void Awake()
+    protected override int[] TurnsLeft()
     {
-        fighting_Manager = GameObject.FindGameObjectWithTag("Manager").GetComponent<Fighting_Manager>();
-        text_Turns_Text = GetComponentInChildren<Text>();
-    }
-
-    public void StartNow(int fighterSlot, int count, int level)
-    {
-        this.fighterSlot = fighterSlot;
-        text_Turns_Text.text = count.ToString();
-    }
-
-    private void Update()
-    {
-        // The arrays are rebuilt for the next battle; a slot outside them counts as 0.
-        int turnsLeft = 0;
-        if (fighterSlot < fighting_Manager.fightOrderSkipTurn.Length)
-        {
-            turnsLeft = fighting_Manager.fightOrderSkipTurn[fighterSlot];
-        }
-
-        text_Turns_Text.text = turnsLeft.ToString();
-        if (turnsLeft <= 0)
-        {
-            Destroy(gameObject);
-        }
+        return fighting_Manager.fightOrderSkipTurn;
     }
 }

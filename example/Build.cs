@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// What a scene or prefab file would hold, built in code: objects with their components and plain
@@ -60,9 +59,10 @@ public static class Build
     /// <summary>Sets a field, private ones too, as the inspector does for serialized fields.</summary>
     public static void Set(object component, string field, object value)
     {
-        Type type = component.GetType();
-        while (type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) == null) type = type.BaseType;
-        type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(component, value);
+        FieldInfo info = null;
+        for (Type type = component.GetType(); info == null; type = type.BaseType)
+            info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+        info.SetValue(component, value);
     }
 
     /// <summary>Builds a prefab outside the scene and registers it under its Resources path.</summary>
@@ -79,8 +79,6 @@ public static class Build
 
     public static Sprite Sprite(string path) => Resources.Load<Sprite>(path);
 
-    public static AudioClip Sound(string name) => Resources.Load<AudioClip>("Sounds/" + name);
-
-    /// <summary>An Image with a Button, as a clickable UI control.</summary>
-    public static GameObject Button(string name, GameObject parent) => Obj(name, parent, typeof(RectTransform), typeof(Image), typeof(Button));
+    /// <summary>A placeholder sprite for an inspector field, named so that a print shows which one it is.</summary>
+    public static Sprite S(string name) => new Sprite { name = name };
 }

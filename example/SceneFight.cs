@@ -11,7 +11,7 @@ public static class SceneFight
     const int Enemies = 5;
 
     /// <summary>Placeholder sprites, one per name.</summary>
-    static Sprite[] Sprites(string names) => Names(names).Select(n => new Sprite { name = n }).ToArray();
+    static Sprite[] Sprites(string names) => Names(names).Select(S).ToArray();
 
     public static void Build(GameObject manager, GameObject canvas)
     {

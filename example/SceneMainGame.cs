@@ -11,8 +11,6 @@ public static class SceneMainGame
     static readonly Type R = typeof(RectTransform), Im = typeof(Image), Tx = typeof(Text), Bt = typeof(Button), An = typeof(Animator),
         Bx = typeof(BoxCollider2D), Sr = typeof(SpriteRenderer), Rb = typeof(Rigidbody2D), Au = typeof(AudioSource);
 
-    /// <summary>A placeholder sprite named after the inspector field it fills.</summary>
-    static Sprite S(string name) => new Sprite { name = name };
     static void Sprites(object component, string fields) { foreach (string f in Names(fields)) Set(component, f, S(f)); }
 
     static GameObject At(GameObject go, float x, float y) { go.transform.position = new Vector3(x, y); return go; }

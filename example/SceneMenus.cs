@@ -9,7 +9,6 @@ public static class SceneMenus
 {
     static readonly Type[] Btn = { typeof(RectTransform), typeof(Image), typeof(Button) };
 
-    static Sprite S(string name) => new Sprite { name = name };
 
     /// <summary>
     /// The Manager (tag "Manager"): Game_Manager, Music_Manager with its three AudioSources, the given

@@ -1525,16 +1525,13 @@ public class Fighting_Manager : MonoBehaviour
     /// </summary>
     public void RunAway()
     {
-        if (battleStarted && !battleFinished && ableToRun)
-        {
-            panel_F_RunFromBattle_Animator.SetBool("On", false);
-            battleStarted = false;
-            fighting_Start.fightWon = false;
-            fighting_Start.fightEnded = true;
-            music_Manager.changeMusicFreeRoam = true;
-            timerToRunOff = 0;
-            runOff = true;
-        }
+        panel_F_RunFromBattle_Animator.SetBool("On", false);
+        battleStarted = false;
+        fighting_Start.fightWon = false;
+        fighting_Start.fightEnded = true;
+        music_Manager.changeMusicFreeRoam = true;
+        timerToRunOff = 0;
+        runOff = true;
     }
 
     private void SelectRegion()

@@ -59,11 +59,12 @@ public class InputMethod_Manager : MonoBehaviour
     int last_gameStage;
 
     /// <summary>
-    /// These two are kept from Awake because the icon code deactivates them, and GameObject.Find
+    /// These are kept from Awake because the icon code or the inventory deactivates them, and GameObject.Find
     /// cannot locate inactive objects afterwards.
     /// </summary>
     GameObject Image_Input_ChickenCatch;
     GameObject Image_Input_ChickenCatch_1;
+    GameObject ButtonItemUsage;
 
     /// <summary>
     /// Looks these up before any object is hidden, so every Find here still sees active objects.
@@ -80,6 +81,7 @@ public class InputMethod_Manager : MonoBehaviour
         // return null.
         Image_Input_ChickenCatch = GameObject.Find("Image_Input_ChickenCatch");
         Image_Input_ChickenCatch_1 = GameObject.Find("Image_Input_ChickenCatch_1");
+        ButtonItemUsage = GameObject.Find("ButtonItemUsage");
     }
 
 	// Use this for initialization
@@ -679,10 +681,10 @@ public class InputMethod_Manager : MonoBehaviour
                     GameObject.Find("Button_Pause").GetComponent<Image>().enabled = true;
 
                     //ItemUsage
-                    GameObject.Find("ButtonItemUsage").GetComponent<Image>().enabled = true;
+                    ButtonItemUsage.GetComponent<Image>().enabled = true;
                     // Both the Image and the Button are toggled, so a hidden button cannot be
                     // clicked and a visible one is not inactive.
-                    GameObject.Find("ButtonItemUsage").GetComponent<Button>().enabled = true;
+                    ButtonItemUsage.GetComponent<Button>().enabled = true;
                     GameObject.Find("Text_ButtonItemUsage").GetComponent<Text>().enabled = true;
                     GameObject.Find("ItemUsageJoystick").GetComponent<Image>().enabled = false;
                     GameObject.Find("Text_ItemUsageJoystick").GetComponent<Text>().enabled = false;
@@ -751,8 +753,8 @@ public class InputMethod_Manager : MonoBehaviour
                     GameObject.Find("Button_Pause").GetComponent<Image>().enabled = false;
 
                     //ItemUsage
-                    GameObject.Find("ButtonItemUsage").GetComponent<Image>().enabled = false;
-                    GameObject.Find("ButtonItemUsage").GetComponent<Button>().enabled = false;
+                    ButtonItemUsage.GetComponent<Image>().enabled = false;
+                    ButtonItemUsage.GetComponent<Button>().enabled = false;
                     GameObject.Find("Text_ButtonItemUsage").GetComponent<Text>().enabled = false;
                     GameObject.Find("ItemUsageJoystick").GetComponent<Image>().enabled = true;
                     GameObject.Find("Text_ItemUsageJoystick").GetComponent<Text>().enabled = true;

@@ -446,7 +446,7 @@ public class Inventory_Manager : MonoBehaviour {
 	    mayUseItem = false;
 	    int cd_itemSlotToRefresh = itemSlotSelected;
 
-	    if(itemQnt[itemSlotSelected + 1] == 0){ // Se for o último slot (vazio)...
+	    if(itemSlotSelected == 12 || itemQnt[itemSlotSelected + 1] == 0){ // Se for o último slot (vazio)...
 
 		itemSlotName[itemSlotSelected] = null;
 		itemQnt[itemSlotSelected] = 0;
@@ -458,7 +458,7 @@ public class Inventory_Manager : MonoBehaviour {
 	    }else { // Se for um slot então todos os items à frente vão trás para preencher o espaço vaziu
 
 		// Do the "flow"
-		while (itemQnt[itemSlotSelected + 1] != 0) { // While a slot is not empty...
+		while (itemSlotSelected < 12 && itemQnt[itemSlotSelected + 1] != 0) { // While a slot is not empty...
 
 		    itemSlotName[itemSlotSelected] = itemSlotName[itemSlotSelected + 1];
 		    itemQnt[itemSlotSelected] = itemQnt[itemSlotSelected + 1];
@@ -637,7 +637,7 @@ public class Inventory_Manager : MonoBehaviour {
 		    mayUseItem = false;
 		    int cd_itemSlotToRefresh = itemSlotSelected;
 
-		    if(itemQnt[itemSlotSelected + 1] == 0){ // Se for o último slot (vazio)...
+		    if(itemSlotSelected == 12 || itemQnt[itemSlotSelected + 1] == 0){ // Se for o último slot (vazio)...
 
 			itemSlotName[itemSlotSelected] = null;
 			itemQnt[itemSlotSelected] = 0;
@@ -650,7 +650,7 @@ public class Inventory_Manager : MonoBehaviour {
 		    }else { // Se for um slot então todos os items à frente vão trás para preencher o espaço vaziu
 
 			// Do the "flow"
-			while (itemQnt[itemSlotSelected + 1] != 0) { // While a slot is not empty...
+			while (itemSlotSelected < 12 && itemQnt[itemSlotSelected + 1] != 0) { // While a slot is not empty...
 
 			    itemSlotName[itemSlotSelected] = itemSlotName[itemSlotSelected + 1];
 			    itemQnt[itemSlotSelected] = itemQnt[itemSlotSelected + 1];
@@ -685,7 +685,7 @@ public class Inventory_Manager : MonoBehaviour {
 
 	int cd_itemSlotToRefresh = itemSlotSelected;
 
-	if(itemQnt[itemSlotSelected + 1] == 0){ // Se for o útimo slot (vazio)...
+	if(itemSlotSelected == 12 || itemQnt[itemSlotSelected + 1] == 0){ // Se for o útimo slot (vazio)...
 
 	    itemSlotName[itemSlotSelected] = null;
 	    itemQnt[itemSlotSelected] = 0;
@@ -696,7 +696,7 @@ public class Inventory_Manager : MonoBehaviour {
 	}else { // Se for um slot então todos os items à frente vão trás para preencher o espaço vaziu
 
 	    // Do the "flow"
-	    while (itemQnt [itemSlotSelected + 1] != 0) { // While a slot is not empty...
+	    while (itemSlotSelected < 12 && itemQnt [itemSlotSelected + 1] != 0) { // While a slot is not empty...
 
 		itemSlotName[itemSlotSelected] = itemSlotName[itemSlotSelected + 1];
 		itemQnt[itemSlotSelected] = itemQnt[itemSlotSelected + 1];
@@ -962,7 +962,7 @@ public class Inventory_Manager : MonoBehaviour {
 
 	    if (itemQnt [storeSlotSelected] <= 0) {
 					
-		if (itemQnt [storeSlotSelected + 1] == 0) { // Se for o útimo slot (vazio)..
+		if (storeSlotSelected == 12 || itemQnt [storeSlotSelected + 1] == 0) { // Se for o útimo slot (vazio)..
 		    itemSlotName [storeSlotSelected] = null;
 		    itemQnt [storeSlotSelected] = 0;
 
@@ -973,7 +973,7 @@ public class Inventory_Manager : MonoBehaviour {
 		} else { // Se for um slot então todos os items à frente vão trás para preencher o espaço vaziu
 
 		    // Do the 'flow'
-		    while (itemQnt [storeSlotSelected + 1] != 0) { // Enquanto o slot seguinte estiver algo
+		    while (storeSlotSelected < 12 && itemQnt [storeSlotSelected + 1] != 0) { // Enquanto o slot seguinte estiver algo
 
 			itemSlotName [storeSlotSelected] = itemSlotName [storeSlotSelected + 1];
 			itemQnt [storeSlotSelected] = itemQnt [storeSlotSelected + 1];

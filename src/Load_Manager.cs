@@ -10,9 +10,11 @@ public class Load_Manager : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        // With nothing saved a new adventure keeps the scene's starting values.
+        // With nothing saved a new adventure keeps the scene's starting values and starts in the
+        // scene's checkpoint region.
         if (PlayerPrefs.GetInt(adventureSaveName) == 0)
         {
+            Teleporter_Manager.ActiveRegion = GameObject.FindGameObjectWithTag("Manager").GetComponent<SleepPlace_Manager>().activeRegion;
             return;
         }
 

@@ -174,7 +174,11 @@ public class Quest_Manager : MonoBehaviour
 
     private void Start()
     {
-        QuestLoader();
+        // Quests load only with a saved adventure, by the same flag as Load_Manager.
+        if (PlayerPrefs.GetInt(GetComponent<Load_Manager>().adventureSaveName) != 0)
+        {
+            QuestLoader();
+        }
     }
 
     private void Update()

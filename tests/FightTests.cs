@@ -170,8 +170,15 @@ public class FightTests
         Play play = new Play("MainGame").Run("frames 5", "enter EnemyGroup_1", "frames 1");
         for (int i = 0; i < 2; i++)
         {
-            if (i > 0) play.Run("wait 3", "enter EnemyGroup_1", "frames 1");
+            // The second time the group's ableToRun is off: that turns the run button off; RunAway, what the
+            // button calls, checks nothing of its own.
+            if (i > 0)
+            {
+                Play.Get<Fighting_Start>("EnemyGroup_1").ableToRun = false;
+                play.Run("wait 3", "enter EnemyGroup_1", "frames 1");
+            }
             Assert.Equal("42", play.Print("Manager Game_Manager.stage"));
+            Assert.Equal(i == 0, Play.Get<UnityEngine.UI.Button>("Button_F_Run").interactable);
             Assert.True(Music[2].isPlaying && !Music[0].isPlaying);
             play.Run("call Manager Fighting_Manager.OpenRunPanel", "call Manager Fighting_Manager.RunAway", "frames 1");
             Assert.Equal("active", play.Print("Canvas_Transition(Clone)", true));

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class MainGameItemTests
@@ -61,6 +62,12 @@ public class MainGameItemTests
         Assert.Equal(60f, Inv.aromaChickenTimer);
         Assert.Equal("active", play.Print("Panel_ItemUsingStats/ItemUsingStats_AromaChicken(Clone)", true));
         Assert.Equal("1", play.Print("Manager Game_Manager.stage"));
+        // The effect counts down with the game's time and ends at 0.
+        play.Run("wait 30");
+        Assert.InRange(Inv.aromaChickenTimer, 29.9f, 30.1f);
+        play.Run("wait 30.1");
+        Assert.False(Inv.aromaChickenInUse);
+        Assert.Equal("missing", play.Print("Panel_ItemUsingStats/ItemUsingStats_AromaChicken(Clone)", true));
 
         // Discarding Milk moves the campsite up to slot 1; using it places it where the player stands.
         play.Run("key Q", "frames 1", IM + "ChangeItemDetails 1", IM + "DicardItem");
@@ -69,6 +76,29 @@ public class MainGameItemTests
         play.Run(IM + "ItemUsage", "frames 1");
         Assert.Equal("", Items());
         Assert.Equal(Play.Get<Transform>("Player").position, Play.Get<Transform>("Item_Campsite_Basic(Clone)").position);
+        play.NoErrors();
+    }
+
+    [Fact]
+    public void AFullInventoryEmptiesItsLastSlotWhenUsedOrDiscardedAndClosesUpTheOthers()
+    {
+        // Slot 12, the last one, is followed by none: its last unit used on a character or discarded empties it.
+        Play play = Game(Full).Run("key Q", "frames 1");
+        Use(play, 12, 1);
+        Assert.Equal(Full.Replace(" BigGreenLiquor*1", ""), Items());
+        Inv.itemSlotName[12] = "Campsite_Basic";
+        Inv.itemQnt[12] = 1;
+        play.Run("wait 1.1", "key Q", "frames 1", IM + "ChangeItemDetails 12", IM + "ItemUsage", "frames 1");
+        Assert.Equal(Full.Replace(" BigGreenLiquor*1", ""), Items());
+
+        play = Game(Full).Run("key Q", "frames 1", IM + "ChangeItemDetails 12", IM + "DicardItem");
+        Assert.Equal(Full.Replace(" BigGreenLiquor*1", ""), Items());
+        Assert.False(Play.Get<Image>("SlotImage_12").enabled);
+
+        // An earlier slot: the ones after it move up and are drawn there.
+        play = Game(Full).Run("key Q", "frames 1", IM + "ChangeItemDetails 3", IM + "DicardItem");
+        Assert.Equal(Full.Replace(" BigRedLiquor*1", ""), Items());
+        Assert.Equal("BigGreenLiquor (UnityEngine.Sprite)", play.Print("ItemSlot_11 Image.sprite"));
         play.NoErrors();
     }
 
@@ -125,6 +155,11 @@ public class MainGameItemTests
         play.Run(IM + "ChangeStoreDetails 2", IM + "ChangeQnt true", IM + "ChangeQnt true");
         Assert.Equal("inactive", play.Print("Panel_CantSell", true));
         Assert.Equal("+10", play.Print("Text_Store_TotalValue Text.text"));
+
+        // Slot 12, the last one, is followed by none: selling its last unit empties it and redraws the list.
+        play.Run(IM + "ChangeStoreDetails 12", IM + "BuySell");
+        Assert.Equal(Full.Replace(" BigGreenLiquor*1", ""), Items());
+        Assert.False(Play.Get<Text>("StoreText_12").enabled);
         play.NoErrors();
     }
 

@@ -30,6 +30,7 @@ public class Play
     {
         Game_Manager.languageSelected = "EN_US";
         Characters_Manager.partyFollowPlayer = true;
+        Teleporter_Manager.ActiveRegion = null;
         Teleporter_Manager.mayChangeRegion = true;
         Teleporter_Manager.NextRegion = null;
         Teleporter_Manager.transitionRegion = false;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -11,23 +12,36 @@ using UnityEngine;
 /// </summary>
 public static class Program
 {
+    /// <summary>Where PlayerPrefs are kept between launches, as Unity keeps them on disk: KEY, type (i, f, s), value.</summary>
+    static readonly string PrefsFile = Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.txt");
+
     public static int Main(string[] args)
     {
-        Example.Start(args.Length > 0 ? args[0] : "LanguageSelector");
+        Example.Start(args.Length > 0 ? args[0] : "LanguageSelector", ReadPrefs);
         string line;
         while ((line = Console.ReadLine()) != null) Example.Run(line);
+        File.WriteAllLines(PrefsFile, Host.Prefs.Select(p => p.Key + "\t" + (p.Value is int ? "i" : p.Value is float ? "f" : "s") + "\t" + Convert.ToString(p.Value, CultureInfo.InvariantCulture)));
         return 0;
+    }
+
+    static void ReadPrefs()
+    {
+        if (!File.Exists(PrefsFile)) return;
+        foreach (string[] p in File.ReadAllLines(PrefsFile).Select(l => l.Split('\t', 3)))
+            Host.Prefs[p[0]] = p[1] == "i" ? int.Parse(p[2], CultureInfo.InvariantCulture)
+                : p[1] == "f" ? float.Parse(p[2], CultureInfo.InvariantCulture) : (object)p[2];
     }
 }
 
 public static class Example
 {
-    /// <summary>A clean engine with the prefabs registered, then the scene loaded.</summary>
-    public static void Start(string scene)
+    /// <summary>A clean engine with the prefabs registered, the saved values read, then the scene loaded.</summary>
+    public static void Start(string scene, Action readPrefs = null)
     {
         Host.Reset();
         Host.BuildScene = Scenes.Build;
         Prefabs.Register();
+        readPrefs?.Invoke();
         Host.LoadScene(scene);
     }
 

@@ -15,10 +15,9 @@ public static class SceneFight
 
     public static void Build(GameObject manager, GameObject canvas)
     {
-        // UI_Freemode and TerrainBattle (a Teleporter_Manager region) are SceneMainGame's; the fighters
-        // stand in TerrainBattle, the panels are under UI_Fighting, which Fighting_Manager.Start hides.
-        if (GameObject.Find("UI_Freemode") == null) Obj("UI_Freemode", canvas, R);
-        GameObject ui = Obj("UI_Fighting", canvas, R), terrain = GameObject.Find("TerrainBattle") ?? Obj("TerrainBattle", null);
+        // TerrainBattle (a Teleporter_Manager region) is SceneMainGame's; the fighters stand in it, the
+        // panels are under UI_Fighting, which Fighting_Manager.Start hides.
+        GameObject ui = Obj("UI_Fighting", canvas, R), terrain = GameObject.Find("TerrainBattle");
         Many(ui, "Panel_StartFight_Table Panel_F_RunFromBattle Panel_Fight_Win Panel_Fight_Lose", R, Im, An);
         GameObject acts = Obj("Panel_F_PrincipalActions", ui, R, Im, An);
         Many(acts, "Button_F_Run Button_F_Punch Button_F_Skills Button_F_Skill_1..4 Button_F_Item_1..12 Button_F_UseItemNow", R, Im, Bt);

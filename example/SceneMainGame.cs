@@ -26,9 +26,6 @@ public static class SceneMainGame
 
     public static void Build()
     {
-        // A new adventure starts in the little city; Load_Manager replaces it from a save.
-        Teleporter_Manager.ActiveRegion = "Region_LittleCity";
-
         GameObject m = Tagged("Manager", "Manager", null);
         GameObject player = Tagged("Player", "Player", null, Rb, Bx, An, Sr);
         player.GetComponent<Rigidbody2D>().gravityScale = 0;
@@ -164,12 +161,14 @@ public static class SceneMainGame
         GameObject[] instructions = Many(Obj("UI_Instructions", ui, R), "UI_Stage_0..42", R).ToArray();
 
         // The Manager's components, added last so their inspector values can point at the objects above.
-        m.Add<Game_Manager>(g => { g.objectsUsed = new int[5]; g.colorEnabled = Color.white; g.colorDisabled = new Color(0.4f, 0.4f, 0.4f); });
-        m.Add<Language_Manager>(l => l.languageSelected = Game_Manager.languageSelected ?? "EN_US");
+        m.Add<Game_Manager>(g => { g.objectsUsed = new int[5]; g.colorEnabled = new Color(1, 0.9f, 0.5f); g.colorDisabled = new Color(0.4f, 0.4f, 0.4f); });
+        // Opened directly (no language chosen in this run) the scene uses English, as the editor's test Manager would.
+        if (Game_Manager.languageSelected == null) m.Add<Language_Manager>(l => l.languageSelected = "EN_US");
         m.Add<Load_Manager>(l => l.adventureSaveName = "Adventure");
         m.Add<InputMethod_Manager>(i => Sprites(i, "button_A_j button_B_j button_X_j button_Y_j button_Start_j button_Select_j button_Space_k button_Q_k button_E_k button_Enter_k button_Esc_k button_F_k button_M_k button_blank"));
         m.Add<Talk_Manager>();
-        AudioSource[] audio = { m.Add<AudioSource>(a => { a.volume = 0.4f; a.loop = true; }), m.Add<AudioSource>(), m.Add<AudioSource>(a => { a.volume = 0; a.loop = true; }) };
+        // The free-roam music starts as Unity's Play On Awake would start it.
+        AudioSource[] audio = { m.Add<AudioSource>(a => { a.volume = 0.4f; a.loop = true; a.Play(); }), m.Add<AudioSource>(), m.Add<AudioSource>(a => { a.volume = 0; a.loop = true; }) };
         m.Add<Music_Manager>(mm => { mm.audioSource = audio; mm.musicVolume = 0.4f; });
         m.Add<Inventory_Manager>(i => { i.coins = 100; i.itemNull = i.itemNull2 = Sprite("InventoryItemSprites/Null"); Sprites(i, "panelBuySell_buy panelBuySell_sell"); });
         m.Add<Group_Manager>(g =>

@@ -48,7 +48,8 @@ public class MainGameFlowTests
     [Fact]
     public void WithNoSaveTheSceneKeepsItsStartingValues()
     {
-        Play play = new Play("MainGame").Run("frames 2");
+        // As after Reset Adventure: the old save's keys stay, its flag is 0.
+        Play play = new Play("MainGame", "Adventure", "0", "Quest_1", "1", "PlayerActiveRegion", "Region_BigCityEntrance").Run("frames 2");
         Assert.Equal("Region_LittleCity", Teleporter_Manager.ActiveRegion);
         Assert.Equal("active", play.Print("Region_LittleCity", true));
         Assert.Equal("100", play.Print("Manager Inventory_Manager.coins"));
@@ -96,10 +97,15 @@ public class MainGameFlowTests
     [Fact]
     public void InputDeviceSwapsPromptsIsSavedAndGivesGamepadFocus()
     {
-        Play play = new Play("MainGame").Run("frames 2", "key E", "frames 1");
+        // The first key opens the inventory on a Chicken, which hides the use button.
+        Play play = new Play("MainGame").Run("frames 2");
+        (Play.Get<Inventory_Manager>("Manager").itemSlotName[1], Play.Get<Inventory_Manager>("Manager").itemQnt[1]) = ("Chicken", 1);
+        play.Run("key Q", "frames 1");
+        Assert.Equal("inactive", play.Print("ButtonItemUsage", true));
         Assert.Equal("2", play.Print("Manager InputMethod_Manager.inputMethod"));
         Assert.Equal("button_E_k", Play.Get<Image>("Image_Input_ActionButton_1").sprite.name);
         Assert.Equal(2, Host.Pref("InputMethod"));
+        play.Run("key Q", "frames 1");
 
         play.Run("touches 1", "frames 1", "touches 0", "frames 1");
         Assert.Equal("1", play.Print("Manager InputMethod_Manager.inputMethod"));
@@ -136,8 +142,8 @@ public class MainGameFlowTests
 
         play.Run("key M", "frames 1");
         Assert.Equal("6", play.Print("Manager Game_Manager.stage"));
-        Assert.Equal(Color.white, Play.Get<Image>("Panel_Map/Region_LittleCity").color);
-        Assert.NotEqual(Color.white, Play.Get<Image>("Panel_Map/Region_BigCityEntrance").color);
+        Assert.Equal(Play.Get<Game_Manager>("Manager").colorEnabled, Play.Get<Image>("Panel_Map/Region_LittleCity").color);
+        Assert.Equal(Play.Get<Game_Manager>("Manager").colorDisabled, Play.Get<Image>("Panel_Map/Region_BigCityEntrance").color);
         play.Run("key M", "frames 1");
         Assert.Equal("1", play.Print("Manager Game_Manager.stage"));
 
@@ -152,7 +158,7 @@ public class MainGameFlowTests
         Assert.Equal("1", play.Print("Manager Game_Manager.stage"));
 
         // The discard question (gamepad button 3 in the inventory) closes with Escape back to the inventory.
-        play.Run("key Q", "frames 1", "key JoystickButton3", "frames 1");
+        play.Run("key Q", "frames 1", "key Joystick1Button3", "frames 1");
         Assert.Equal("11", play.Print("Manager Game_Manager.stage"));
         play.Run("key Escape", "frames 1");
         Assert.Equal("2", play.Print("Manager Game_Manager.stage"));

@@ -7,14 +7,13 @@ public class MainGameWorldTests
     const string Volume = "Manager AudioSource.volume", Stage = "Manager Game_Manager.stage", Line = "TalkText Text.text";
 
     [Fact]
-    public void TalkingToAVillagerShowsEachLineWithItsTalkerAndDucksTheMusic()
+    public void TalkingToAVillagerShowsEachLineWithItsTalker()
     {
         Play play = new Play("MainGame").Run("frames 2", "enter Villager_1", "key E", "frames 15");
         Assert.Equal("3", play.Print(Stage));
         Assert.Equal("Hello, traveler! Welcome to our little city.", play.Print(Line));
         Assert.Equal("VILLAGER (UnityEngine.Sprite)", play.Print("Image_TalkPortrait Image.sprite"));
         Assert.Equal("Villager", play.Print("NPC_Name Text.text"));
-        Assert.True(float.Parse(play.Print(Volume)) < 0.4f - 0.25f);
 
         play.Run("key E", "frames 15");
         Assert.Equal("Thank you! It looks like a nice place.", play.Print(Line));
@@ -26,7 +25,24 @@ public class MainGameWorldTests
 
         play.Run("key E", "frames 2");
         Assert.Equal("1", play.Print(Stage));
+        play.NoErrors();
+    }
+
+    [Fact]
+    public void FreeRoamMusicPlaysDucksInATalkAndGivesWayToBattleMusic()
+    {
+        Play play = new Play("MainGame").Run("frames 2");
+        AudioSource[] music = Play.Get<Music_Manager>("Manager").audioSource;
+        Assert.True(music[0].isPlaying);
+        play.Run("enter Villager_1", "key E", "frames 15");
+        Assert.True(float.Parse(play.Print(Volume)) < 0.4f - 0.25f);
+        play.Run("key E", "frames 15", "key E", "frames 15", "key E", "frames 2");
         Assert.Equal("0.4", play.Print(Volume));
+
+        play.Run("exit Villager_1", "enter EnemyGroup_1", "frames 1");
+        Assert.True(music[2].isPlaying && !music[0].isPlaying);
+        play.Run("call Manager Fighting_Manager.OpenRunPanel", "call Manager Fighting_Manager.RunAway", "wait 1");
+        Assert.True(music[0].isPlaying && !music[2].isPlaying);
         play.NoErrors();
     }
 
@@ -144,9 +160,8 @@ public class MainGameWorldTests
         play.Run("exit Tree_1 MainCamera", "enter Tree_1");
         Assert.Equal("False", play.Print("Tree_1 SpriteRenderer.enabled"));
 
-        Sprite milk = Resources.Load<Sprite>("InventoryItemSprites/Milk");
-        Host.Call(Play.Get<UI_GetItem>("GetItem_Popup"), "AnimateGetItem", milk);
-        Assert.Same(milk, Play.Get<SpriteRenderer>("GetItem_Popup").sprite);
+        play.Run("call GetItem_Popup UI_GetItem.AnimateGetItem InventoryItemSprites/Milk");
+        Assert.Same(Resources.Load<Sprite>("InventoryItemSprites/Milk"), Play.Get<SpriteRenderer>("GetItem_Popup").sprite);
         play.NoErrors();
     }
 

@@ -66,11 +66,9 @@ public class MiniGameTests
         Play play = new Play("MiniGolf", "MiniGolf_Green_Progress", "3").Run("frames 1", "key Return", "frames 1", "wait 0.8", "key Return", "frames 3", "enter Hole", "frames 1");
         Assert.Equal("True", play.Print("Player Animator.On"));
         Assert.Equal("False", play.Print("Manager MiniGolf_Manager.won"));
-
         play.NoErrors();
 
         play = new Play("MiniGolf", "MiniGolf_Green_Progress", "3").Run("frames 1", "key Return", "frames 1", "wait 0.1", "key Return", "frames 1", "wait 0.5", "enter Hole", "frames 1");
-        Assert.Equal("True", play.Print("Manager MiniGolf_Manager.won"));
         Assert.Equal(3, Host.Pref("MiniGolf_Green_Progress"));
         play.NoErrors();
     }

@@ -5,10 +5,8 @@ namespace UnityEngine
 {
     public class TextAsset : Object
     {
-        public TextAsset() : this("") { }
         public TextAsset(string text) { this.text = text; }
         public string text { get; }
-        public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(text);
         public override string ToString() => text;
     }
     public class Sprite : Object { }
@@ -28,7 +26,6 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         public RuntimeAnimatorController runtimeAnimatorController;
-        public float speed = 1;
         Dictionary<string, object> pars = new Dictionary<string, object>();
         string state = "";
         float time;
@@ -42,8 +39,6 @@ namespace UnityEngine
         public bool GetBool(string name) => GetParameter(name) is bool b && b;
         public void SetInteger(string name, int value) => pars[name] = value;
         public int GetInteger(string name) => GetParameter(name) is int i ? i : 0;
-        public void SetFloat(string name, float value) => pars[name] = value;
-        public float GetFloat(string name) => GetParameter(name) is float f ? f : 0;
         /// <summary>Sets the trigger and enters the state of that name unless already in it.</summary>
         public void SetTrigger(string name) { pars[name] = true; if (state != name) Enter(name, 0); }
         public void ResetTrigger(string name) => pars[name] = false;
@@ -60,7 +55,7 @@ namespace UnityEngine
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo(state, time);
 
         void Enter(string name, float t) { state = name; time = t; }
-        internal void Step(float dt) => time += dt * speed;
+        internal void Step(float dt) => time += dt;
         internal override void Cloned() => pars = new Dictionary<string, object>(pars);
     }
 
@@ -70,11 +65,9 @@ namespace UnityEngine
         public float volume = 1, pitch = 1;
         public bool loop;
         public bool isPlaying { get; private set; }
-        /// <summary>Host API: the clip of the last PlayOneShot.</summary>
-        public AudioClip lastOneShot { get; private set; }
         public void Play() => isPlaying = true;
         public void Stop() => isPlaying = false;
-        public void PlayOneShot(AudioClip clip, float volumeScale = 1) => lastOneShot = clip;
+        public void PlayOneShot(AudioClip clip, float volumeScale = 1) { }
     }
 
     public class Renderer : Behaviour
@@ -87,7 +80,6 @@ namespace UnityEngine
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX;
     }
 
     public class Collider2D : Behaviour
@@ -97,7 +89,6 @@ namespace UnityEngine
 
     public class BoxCollider2D : Collider2D
     {
-        public Vector2 size = Vector2.one, offset;
     }
 
     /// <summary>No solver: each frame velocity *= 1 - drag*dt (not below 0), then position += velocity*dt unless kinematic.</summary>
@@ -119,8 +110,5 @@ namespace UnityEngine
     public class Collision2D
     {
         public GameObject gameObject { get; internal set; }
-        public Collider2D collider { get; internal set; }
-        public Rigidbody2D rigidbody { get; internal set; }
-        public Transform transform => gameObject.transform;
     }
 }

@@ -21,10 +21,6 @@ namespace UnityEngine
         public override int GetHashCode() => base.GetHashCode();
         public override string ToString() => name + " (" + GetType().FullName + ")";
 
-        public static Object Instantiate(Object original) => Cloner.Clone(original, null, null, null);
-        public static Object Instantiate(Object original, Transform parent) => Cloner.Clone(original, parent, null, null);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Cloner.Clone(original, null, position, rotation);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Cloner.Clone(original, parent, position, rotation);
         public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, null, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, null, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Cloner.Clone(original, null, position, rotation);
@@ -45,13 +41,11 @@ namespace UnityEngine
     public class GameObject : Object
     {
         public string tag = "Untagged";
-        public int layer;
         internal bool active = true, prefab, keep;
         internal List<Component> comps = new List<Component>();
         public Transform transform { get; internal set; }
         public GameObject gameObject => this;
 
-        public GameObject() : this("New Game Object") { }
         /// <summary>Goes into the current scene (or is a prefab while Host.PrefabMode is on).</summary>
         public GameObject(string name)
         {
@@ -65,7 +59,6 @@ namespace UnityEngine
         internal void Attach(Component c) { c.gameObject = this; comps.Add(c); }
         internal bool Live => Alive && !prefab;
 
-        public bool activeSelf => active;
         public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
         /// <summary>First activation at runtime calls Awake on the behaviours not yet awoken.</summary>
@@ -74,8 +67,6 @@ namespace UnityEngine
             active = value;
             if (value && !prefab && !Host.building && activeInHierarchy) Host.AwakeTree(this);
         }
-
-        public bool CompareTag(string t) => tag == t;
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         /// <summary>A Transform type (RectTransform) replaces the object's transform.</summary>
@@ -128,14 +119,6 @@ namespace UnityEngine
             foreach (var ch in go.transform.children) Collect(ch.gameObject, l, all, false);
         }
 
-        /// <summary>Calls the method of that name (private too) on every behaviour of the object.</summary>
-        public void SendMessage(string methodName, object value = null)
-        {
-            foreach (var c in comps.ToArray())
-                if (c is MonoBehaviour mb && mb.Alive)
-                    Host.Call(mb, methodName, value == null ? Array.Empty<object>() : new[] { value });
-        }
-
         static IEnumerable<GameObject> ActiveObjects()
         {
             foreach (var go in Host.objects.ToArray()) if (go.Live && go.activeInHierarchy) yield return go;
@@ -160,12 +143,6 @@ namespace UnityEngine
             foreach (var go in ActiveObjects()) if (go.tag == tag) return go;
             return null;
         }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            var l = new List<GameObject>();
-            foreach (var go in ActiveObjects()) if (go.tag == tag) l.Add(go);
-            return l.ToArray();
-        }
     }
 
     public class Component : Object
@@ -177,13 +154,11 @@ namespace UnityEngine
         internal override bool Alive => !destroyed && gameObject != null && !gameObject.destroyed;
         internal virtual void Cloned() { }
 
-        public bool CompareTag(string t) => gameObject.tag == t;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
-        public void SendMessage(string methodName, object value = null) => gameObject.SendMessage(methodName, value);
     }
 
     public class Behaviour : Component
@@ -217,8 +192,6 @@ namespace UnityEngine
         }
         public Transform parent { get => par; set => SetParent(value, true); }
         public Transform root => par == null ? this : par.root;
-        public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
 
         public void SetParent(Transform p, bool worldPositionStays = true)
         {
@@ -320,7 +293,7 @@ namespace UnityEngine
         {
             var go = (GameObject)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(GameObject));
             go.comps = new List<Component>();
-            go.name = src.name; go.tag = src.tag; go.layer = src.layer; go.active = src.active;
+            go.name = src.name; go.tag = src.tag; go.active = src.active;
             map[src] = go;
             made.Add(go);
             foreach (var c in src.comps)

@@ -17,10 +17,12 @@
 //                                       B's Collider2D, and to B with A's
 //   void Collide(GameObject a, GameObject b, string message = "OnCollisionEnter2D")  each gets a Collision2D of the other
 //   object Call(object target, string method, params object[] args)  calls a script method (private too) as the engine
-//                                       does: string args are converted to the parameter type; an exception is logged;
+//                                       does: string args are converted to the parameter type (a Unity object: loaded from
+//                                       that Resources path); an exception is logged;
 //                                       Destroy and SceneManager.LoadScene inside it wait for the next frame's end
 //   GameObject FindAny(string name)     a scene object by name or "A/B" path, active or not (GameObject.Find: active only)
 //   object Pref(string key)             a PlayerPrefs value (int, float or string) or null
+//   Dictionary<string, object> Prefs    all PlayerPrefs values, for the host to keep between launches
 //   void Reset()                        destroys everything (kept objects and prefabs too), clears pending loads and
 //                                       destroys, input, Time, Resources cache and PlayerPrefs
 using System;
@@ -87,6 +89,7 @@ namespace UnityEngine
         }
 
         public static object Pref(string key) => PlayerPrefs.values.TryGetValue(key, out var v) ? v : null;
+        public static Dictionary<string, object> Prefs => PlayerPrefs.values;
 
         // ---- calling scripts ----
         static MethodInfo Method(Type type, string name, int argc)
@@ -113,6 +116,7 @@ namespace UnityEngine
                 {
                     Type pt = ps[i].ParameterType;
                     a[i] = args[i] == null || pt.IsInstanceOfType(args[i]) ? args[i]
+                        : typeof(Object).IsAssignableFrom(pt) ? Resources.Load(args[i].ToString(), pt)
                         : pt.IsEnum ? Enum.Parse(pt, args[i].ToString()) : Convert.ChangeType(args[i], pt, CultureInfo.InvariantCulture);
                 }
                 return m.Invoke(target, a);
@@ -173,7 +177,6 @@ namespace UnityEngine
             foreach (var go in objects.ToArray())
                 if (go.transform.parent == null && !go.keep) DestroyNow(go);
             scene = new Scene(name, ++handles);
-            Time.timeSinceLevelLoad = 0;
             built.Clear();
             building = true;
             try { BuildScene?.Invoke(name); }
@@ -227,8 +230,6 @@ namespace UnityEngine
                 Each("Update");
                 foreach (var an in All<Animator>()) if (an.Alive && an.enabled && an.gameObject.Live && an.gameObject.activeInHierarchy) an.Step(Time.deltaTime);
                 Each("LateUpdate");
-                Time.time += Time.deltaTime;
-                Time.timeSinceLevelLoad += Time.deltaTime;
                 Time.frameCount++;
             }
             finally
@@ -266,8 +267,7 @@ namespace UnityEngine
             Send(b, message, ha);
         }
 
-        static Collision2D Hit(GameObject o) => new Collision2D
-        { gameObject = o, collider = o.GetComponent<Collider2D>(), rigidbody = o.GetComponent<Rigidbody2D>() };
+        static Collision2D Hit(GameObject o) => new Collision2D { gameObject = o };
 
         static void Send(GameObject go, string method, object arg)
         {
@@ -285,7 +285,6 @@ namespace UnityEngine
             scene = default;
             Input.Clear();
             Time.timeScale = 1;
-            Time.time = Time.timeSinceLevelLoad = 0;
             Time.frameCount = 0;
             PlayerPrefs.DeleteAll();
             Resources.cache.Clear();
@@ -300,7 +299,6 @@ namespace UnityEngine.SceneManagement
         internal Scene(string name, int handle) { this.name = name; this.handle = handle; }
         public string name { get; }
         public int handle { get; }
-        public bool IsValid() => handle != 0;
         public static bool operator ==(Scene a, Scene b) => a.handle == b.handle;
         public static bool operator !=(Scene a, Scene b) => a.handle != b.handle;
         public override bool Equals(object o) => o is Scene s && s.handle == handle;

@@ -28,11 +28,15 @@ namespace UnityEngine
         internal static Dictionary<string, float> axes = new Dictionary<string, float>();
         internal static int touches;
 
-        public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-        public static bool GetKey(KeyCode key) => held.Contains(key) || tap.Contains(key);
+        public static bool GetKeyDown(KeyCode key) => down.Contains(key) || down.Contains(Pad1(key));
+        public static bool GetKey(KeyCode key) => held.Contains(key) || tap.Contains(key) || held.Contains(Pad1(key)) || tap.Contains(Pad1(key));
         public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out var v) ? v : 0;
         public static float GetAxisRaw(string axisName) => GetAxis(axisName);
         public static int touchCount => touches;
+
+        /// <summary>JoystickButtonN (any pad) is down while pad 1's Joystick1ButtonN is.</summary>
+        static KeyCode Pad1(KeyCode key) => key >= KeyCode.JoystickButton0 && key <= KeyCode.JoystickButton19
+            ? key + (KeyCode.Joystick1Button0 - KeyCode.JoystickButton0) : key;
 
         internal static void BeginFrame()
         {

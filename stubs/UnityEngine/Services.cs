@@ -15,8 +15,6 @@ namespace UnityEngine
         public static float timeScale = 1;
         public static float deltaTime => Host.FrameSeconds * timeScale;
         public static float fixedDeltaTime => Host.FrameSeconds;
-        public static float time { get; internal set; }
-        public static float timeSinceLevelLoad { get; internal set; }
         public static int frameCount { get; internal set; }
     }
 
@@ -36,10 +34,7 @@ namespace UnityEngine
         public static int GetInt(string key, int defaultValue = 0) => values.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
         public static float GetFloat(string key, float defaultValue = 0) => values.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
         public static string GetString(string key, string defaultValue = "") => values.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
-        public static bool HasKey(string key) => values.ContainsKey(key);
-        public static void DeleteKey(string key) => values.Remove(key);
         public static void DeleteAll() => values.Clear();
-        public static void Save() { }
     }
 
     /// <summary>

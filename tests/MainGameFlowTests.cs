@@ -99,7 +99,8 @@ public class MainGameFlowTests
     {
         // The first key opens the inventory on a Chicken, which hides the use button.
         Play play = new Play("MainGame").Run("frames 2");
-        (Play.Get<Inventory_Manager>("Manager").itemSlotName[1], Play.Get<Inventory_Manager>("Manager").itemQnt[1]) = ("Chicken", 1);
+        Inventory_Manager bag = Play.Get<Inventory_Manager>("Manager");
+        (bag.itemSlotName[1], bag.itemQnt[1]) = ("Chicken", 1);
         play.Run("key Q", "frames 1");
         Assert.Equal("inactive", play.Print("ButtonItemUsage", true));
         Assert.Equal("2", play.Print("Manager InputMethod_Manager.inputMethod"));

@@ -7,6 +7,8 @@ using Xunit;
 public class MainGameItemTests
 {
     const string Full = "LifeBeans*1 Milk*2 BigRedLiquor*1 Aroma_Chicken*1 Campsite_Basic*1 OrangeLiquor*1 YellowLiquor*1 PurpleLiquor*1 GreenLiquor*1 RedLiquor*1 BrownLiquor*1 BigGreenLiquor*1";
+    /// <summary>Full with its last slot (12, BigGreenLiquor*1) spent.</summary>
+    static readonly string FullLastSlotEmpty = Full.Replace(" BigGreenLiquor*1", "");
     const string IM = "call Manager Inventory_Manager.";
 
     /// <summary>MainGame two frames in, the inventory filled from slot 1 with ITEM*QNT words.</summary>
@@ -85,14 +87,14 @@ public class MainGameItemTests
         // Slot 12, the last one, is followed by none: its last unit used on a character or discarded empties it.
         Play play = Game(Full).Run("key Q", "frames 1");
         Use(play, 12, 1);
-        Assert.Equal(Full.Replace(" BigGreenLiquor*1", ""), Items());
+        Assert.Equal(FullLastSlotEmpty, Items());
         Inv.itemSlotName[12] = "Campsite_Basic";
         Inv.itemQnt[12] = 1;
         play.Run("wait 1.1", "key Q", "frames 1", IM + "ChangeItemDetails 12", IM + "ItemUsage", "frames 1");
-        Assert.Equal(Full.Replace(" BigGreenLiquor*1", ""), Items());
+        Assert.Equal(FullLastSlotEmpty, Items());
 
         play = Game(Full).Run("key Q", "frames 1", IM + "ChangeItemDetails 12", IM + "DicardItem");
-        Assert.Equal(Full.Replace(" BigGreenLiquor*1", ""), Items());
+        Assert.Equal(FullLastSlotEmpty, Items());
         Assert.False(Play.Get<Image>("SlotImage_12").enabled);
 
         // An earlier slot: the ones after it move up and are drawn there.
@@ -158,7 +160,7 @@ public class MainGameItemTests
 
         // Slot 12, the last one, is followed by none: selling its last unit empties it and redraws the list.
         play.Run(IM + "ChangeStoreDetails 12", IM + "BuySell");
-        Assert.Equal(Full.Replace(" BigGreenLiquor*1", ""), Items());
+        Assert.Equal(FullLastSlotEmpty, Items());
         Assert.False(Play.Get<Text>("StoreText_12").enabled);
         play.NoErrors();
     }

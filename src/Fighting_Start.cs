@@ -63,6 +63,7 @@ public class Fighting_Start : MonoBehaviour
             fighting_Manager.uI_Fighting.SetActive(true);
             GameObject.Find("Panel_StartFight_Table").GetComponent<Animator>().SetBool("On", true);
 
+            music_Manager.changeMusicFreeRoam = false;
             music_Manager.changeMusicBattle = true;
 
             fighting_Manager.battleStage = 0;

@@ -89,8 +89,8 @@ public class Music_Manager : MonoBehaviour
         else if (game_Manager.stage != 3)
         {
             // This runs every frame outside dialogue, so it overrides any fade started through
-            // FadeVolume.
-            if (audioSource[0].volume != musicVolume)
+            // FadeVolume; it waits while the music changes between free roam and battle.
+            if (audioSource[0].volume != musicVolume && !changeMusicBattle && !changeMusicFreeRoam)
             {
                 audioSource[0].volume = musicVolume;
             }
@@ -111,18 +111,23 @@ public class Music_Manager : MonoBehaviour
     {
         if (changeMusicBattle == true)
         {
-            //Changes the music from audioSource1 to audioSource3
-            while (audioSource[0].volume > 0f)
+            //Changes the music from audioSource1 to audioSource3, one fade step a frame
+            if (audioSource[0].volume > 0f)
             {
                 audioSource[0].volume -= 0.2f * Time.deltaTime;
+                return;
             }
             audioSource[0].Stop();
-            audioSource[2].Play();
+            if (!audioSource[2].isPlaying)
+            {
+                audioSource[2].Play();
+            }
             // The new track ends at 0.4 volume or just above it, since the last step can
             // overshoot.
-            while (audioSource[2].volume < 0.4f)
+            if (audioSource[2].volume < 0.4f)
             {
                 audioSource[2].volume += 0.2f * Time.deltaTime;
+                return;
             }
 
             changeMusicBattle = false;
@@ -133,15 +138,22 @@ public class Music_Manager : MonoBehaviour
     {
         if (changeMusicFreeRoam == true)
         {
-            while (audioSource[2].volume > 0f)
+            // A battle change still fading (a run right after the start) gives way to this one.
+            changeMusicBattle = false;
+            if (audioSource[2].volume > 0f)
             {
                 audioSource[2].volume -= 0.2f * Time.deltaTime;
+                return;
             }
             audioSource[2].Stop();
-            audioSource[0].Play();
-            while (audioSource[0].volume < 0.4f)
+            if (!audioSource[0].isPlaying)
+            {
+                audioSource[0].Play();
+            }
+            if (audioSource[0].volume < 0.4f)
             {
                 audioSource[0].volume += 0.2f * Time.deltaTime;
+                return;
             }
 
             changeMusicFreeRoam = false;

@@ -167,7 +167,7 @@ public class FightTests
     [Fact]
     public void RunningAwayTwiceReturnsToFreeRoamBothTimes()
     {
-        Play play = new Play("MainGame").Run("frames 5", "enter EnemyGroup_1", "frames 1");
+        Play play = new Play("MainGame").Run("frames 5", "enter EnemyGroup_1", "wait 2.1");
         for (int i = 0; i < 2; i++)
         {
             // The second time the group's ableToRun is off: that turns the run button off; RunAway, what the
@@ -175,7 +175,7 @@ public class FightTests
             if (i > 0)
             {
                 Play.Get<Fighting_Start>("EnemyGroup_1").ableToRun = false;
-                play.Run("wait 3", "enter EnemyGroup_1", "frames 1");
+                play.Run("wait 3", "enter EnemyGroup_1", "wait 2.1");
             }
             Assert.Equal("42", play.Print("Manager Game_Manager.stage"));
             Assert.Equal(i == 0, Play.Get<UnityEngine.UI.Button>("Button_F_Run").interactable);

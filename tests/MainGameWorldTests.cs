@@ -39,9 +39,14 @@ public class MainGameWorldTests
         play.Run("key E", "frames 15", "key E", "frames 15", "key E", "frames 2");
         Assert.Equal("0.4", play.Print(Volume));
 
+        // Each change fades the old music out over frames before the new one plays.
         play.Run("exit Villager_1", "enter EnemyGroup_1", "frames 1");
+        Assert.True(music[0].isPlaying && !music[2].isPlaying && music[0].volume < 0.4f);
+        play.Run("wait 4.1");
         Assert.True(music[2].isPlaying && !music[0].isPlaying);
-        play.Run("call Manager Fighting_Manager.OpenRunPanel", "call Manager Fighting_Manager.RunAway", "wait 1");
+        play.Run("call Manager Fighting_Manager.OpenRunPanel", "call Manager Fighting_Manager.RunAway", "frames 1");
+        Assert.True(music[2].isPlaying && !music[0].isPlaying);
+        play.Run("wait 4.1");
         Assert.True(music[0].isPlaying && !music[2].isPlaying);
         play.NoErrors();
     }

@@ -15,9 +15,8 @@ public class UI_GetItem : MonoBehaviour{
 	public void AnimateGetItem (Sprite AGI_Sprite)
 	{
 			thisSpriterenderer.sprite = AGI_Sprite;	
-			thisAnim.SetTrigger ("Trigger");
-			// The trigger is reset in the same frame, so the Animator must react before the next
-			// evaluation.
+			// A trigger left over is reset first, then set for the Animator's next evaluation.
 			thisAnim.ResetTrigger ("Trigger");
+			thisAnim.SetTrigger ("Trigger");
 	}
 }

@@ -174,7 +174,7 @@ public class MainGameItemTests
         play.Run("key E", "frames 1");
         Assert.Equal("Milk*2", Items());
         Assert.Equal("0,1,0,0,0", play.Print("Manager Game_Manager.objectsUsed"));
-        Assert.Equal("True", play.Print("NotificationImage_1 Animator.On"));
+        Assert.Equal("On", play.Print("NotificationImage_1 Animator.currentState"));
         Assert.Equal("False", play.Print("ActionBalloon Animator.On"));
         play.Run("wait 0.5");
         Assert.Equal("missing", play.Print("Item_Milk", true));

@@ -165,8 +165,9 @@ public class MainGameWorldTests
         play.Run("exit Tree_1 MainCamera", "enter Tree_1");
         Assert.Equal("False", play.Print("Tree_1 SpriteRenderer.enabled"));
 
-        play.Run("call GetItem_Popup UI_GetItem.AnimateGetItem InventoryItemSprites/Milk");
+        play.Run("call GetItem_Popup UI_GetItem.AnimateGetItem InventoryItemSprites/Milk", "frames 1");
         Assert.Same(Resources.Load<Sprite>("InventoryItemSprites/Milk"), Play.Get<SpriteRenderer>("GetItem_Popup").sprite);
+        Assert.Equal("Trigger", play.Print("GetItem_Popup Animator.currentState"));
         play.NoErrors();
     }
 

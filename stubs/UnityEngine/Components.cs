@@ -22,11 +22,12 @@ namespace UnityEngine
         public bool IsName(string name) => state != null && (name == state || name.EndsWith("." + state));
     }
 
-    /// <summary>Parameters and a current state; no graph. Play/PlayInFixedTime/SetTrigger enter the named state.</summary>
+    /// <summary>Parameters and a current state; no graph. Play/PlayInFixedTime enter the named state, a trigger at the next step.</summary>
     public class Animator : Behaviour
     {
         public RuntimeAnimatorController runtimeAnimatorController;
         Dictionary<string, object> pars = new Dictionary<string, object>();
+        HashSet<string> triggers = new HashSet<string>();
         string state = "";
         float time;
 
@@ -39,8 +40,8 @@ namespace UnityEngine
         public bool GetBool(string name) => GetParameter(name) is bool b && b;
         public void SetInteger(string name, int value) => pars[name] = value;
         public int GetInteger(string name) => GetParameter(name) is int i ? i : 0;
-        /// <summary>Sets the trigger and enters the state of that name unless already in it.</summary>
-        public void SetTrigger(string name) { pars[name] = true; if (state != name) Enter(name, 0); }
+        /// <summary>Sets the trigger; the next step uses it up to enter the state of that name, unless already in it.</summary>
+        public void SetTrigger(string name) { pars[name] = true; triggers.Add(name); }
         public void ResetTrigger(string name) => pars[name] = false;
 
         /// <summary>Without a time: restarts only when entering another state.</summary>
@@ -55,8 +56,12 @@ namespace UnityEngine
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo(state, time);
 
         void Enter(string name, float t) { state = name; time = t; }
-        internal void Step(float dt) => time += dt;
-        internal override void Cloned() => pars = new Dictionary<string, object>(pars);
+        internal void Step(float dt)
+        {
+            foreach (string t in triggers) if (GetBool(t) && state != t) { pars[t] = false; Enter(t, 0); }
+            time += dt;
+        }
+        internal override void Cloned() { pars = new Dictionary<string, object>(pars); triggers = new HashSet<string>(triggers); }
     }
 
     public class AudioSource : Behaviour

@@ -242,7 +242,7 @@ public class InputMethod_Manager : MonoBehaviour
                     game_Manager.stage = 2;
 
                 }
-                else if (Input.GetKeyDown(KeyCode.M)){
+                else if (Input.GetKeyDown(KeyCode.M) || Input.GetKeyDown(KeyCode.Joystick1Button6)){
 
                     game_Manager.stage = 6;
 

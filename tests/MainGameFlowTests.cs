@@ -147,6 +147,10 @@ public class MainGameFlowTests
         Assert.Equal(Play.Get<Game_Manager>("Manager").colorDisabled, Play.Get<Image>("Panel_Map/Region_BigCityEntrance").color);
         play.Run("key M", "frames 1");
         Assert.Equal("1", play.Print("Manager Game_Manager.stage"));
+        play.Run("key Joystick1Button6", "frames 1");
+        Assert.Equal("6", play.Print("Manager Game_Manager.stage"));
+        play.Run("key Joystick1Button6", "frames 1");
+        Assert.Equal("1", play.Print("Manager Game_Manager.stage"));
 
         play.Run("key Escape", "frames 1");
         Assert.Equal("4", play.Print("Manager Game_Manager.stage"));

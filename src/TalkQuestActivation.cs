@@ -55,8 +55,8 @@ public class TalkQuestActivation : MonoBehaviour {
 			// insere txt
 			txtString = txtAsset.text.Split (new string[] {"\n"}, System.StringSplitOptions.None);
 			Talk_Manager.numberOfTalks = txtString.Length / 2;
-			// AutoDestroy takes priority over ActivateWithInput, and only this branch records the
-			// object as used.
+			// AutoDestroy takes priority, and only this branch records the object as used; any other
+			// talk ends and the object stays.
 			if (Talk_Manager.endOfTalk && AutoDestroy) {
 				if (objectUsedNumber > 0) {
 					game_Manager.objectsUsed [objectUsedNumber] = 1;
@@ -70,7 +70,7 @@ public class TalkQuestActivation : MonoBehaviour {
 				game_Manager.stage = 1;
 				startTalking = false;
 				Destroy (gameObject);
-			} else if (Talk_Manager.endOfTalk && ActivateWithInput) {
+			} else if (Talk_Manager.endOfTalk) {
 				if( (questNumber > 0) && (quest_Manager.quests_Progress [questNumber] == 0) ){
 					quest_Manager.QuestStarter (questNumber);
 				} else if( (questNumber > 0) && (quest_Manager.quests_Progress [questNumber] == -1) ){

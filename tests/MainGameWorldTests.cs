@@ -97,6 +97,20 @@ public class MainGameWorldTests
     }
 
     [Fact]
+    public void AQuestTalkStartedByTouchEndsBackInFreeRoam()
+    {
+        Play play = new Play("MainGame").Run("frames 2");
+        Play.Get<TalkQuestActivation>("Quester_1").ActivateWithInput = false;
+        play.Run("enter Quester_1", "frames 2");
+        Assert.Equal("3", play.Print(Stage));
+        for (int i = 0; i < 4; i++) play.Run("key E", "frames 2");
+        Assert.Equal("1", play.Print(Stage));
+        Assert.Equal(1, Play.Get<Quest_Manager>("Manager").quests_Progress[1]);
+        Assert.Equal("active", play.Print("Quester_1", true));
+        play.NoErrors();
+    }
+
+    [Fact]
     public void TeleportersAndDoorsSwitchTheRegionAndMoveTheParty()
     {
         Play play = new Play("MainGame").Run("frames 2", "enter Teleporter_1", "wait 1.1");

@@ -42,6 +42,7 @@ public class BouncyBalls_Weapon : MonoBehaviour
         else if (timerToDestroy >= 3 && stage == 2)
         {
             playerMovement.cactusCount--;
+            stage = 3;
 
             Destroy(gameObject);
         }
@@ -49,11 +50,12 @@ public class BouncyBalls_Weapon : MonoBehaviour
 
     void OnCollisionEnter2D(Collision2D coll)
     {
-        if (coll.gameObject.tag == "BouncyBalls_Enemy")
+        if (coll.gameObject.tag == "BouncyBalls_Enemy" && stage != 3)
         {
             // Decremented here because the timed removal will not run once the object is
-            // destroyed.
+            // destroyed; stage 3 counts a cactus already on its way out only once.
             playerMovement.cactusCount--;            
+            stage = 3;
 
             Destroy(gameObject);
         }

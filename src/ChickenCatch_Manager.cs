@@ -202,6 +202,7 @@ public class ChickenCatch_Manager : MonoBehaviour
         {
             panel_ChickenCatch_Animator.SetBool("On", false);
             stage = 1;
+            timerToStage1 = 0;
         }
     }
 

@@ -231,13 +231,13 @@ public class MainGameItemTests
     [Fact]
     public void ChickenCatchFailsJustOutsideTheWindow()
     {
-        // 4 degrees a frame: 44 is past the upper edge (40); the next attempt goes on from 44, so 308 and then 312 at the lower edge (310).
+        // 4 degrees a frame after each attempt's half-second contact delay: 44 is past the upper edge (40); the next attempt goes on from 44, so 308 and then 312 at the lower edge (310).
         Play play = Game().Run("enter Chicken_1", "frames 35", "key F", "frames 1");
         Assert.Equal("False", play.Print("Star_ChickenCatch_1 Image.enabled"));
         Assert.Equal("conclusion_Off_Sprite (UnityEngine.Sprite)", play.Print("Conclusion_ChickenCatch Image.sprite"));
-        play.Run("wait 1.1", "stay Chicken_1", "frames 66", "key F", "frames 1");
+        play.Run("wait 1.1", "stay Chicken_1", "frames 90", "key F", "frames 1");
         Assert.Equal("False", play.Print("Star_ChickenCatch_1 Image.enabled"));
-        play.Run("wait 1.1", "stay Chicken_1", "frames 1", "key F", "frames 1");
+        play.Run("wait 1.1", "stay Chicken_1", "frames 25", "key F", "frames 1");
         Assert.Equal("True", play.Print("Star_ChickenCatch_1 Image.enabled"));
         Assert.Equal("", Items());
         Assert.Equal("active", play.Print("Chicken_1", true));

@@ -142,10 +142,9 @@ public class TalkQuestActivation : MonoBehaviour {
 								// caso não possua mais o item, reorganiza os slots
 								if (inventory_Manager.itemQnt [k] <= 0) {
 									inventory_Manager.itemSlotName [k] = null;
-									// Later slots shift down one place until an empty slot is
-									// reached, keeping filled slots contiguous; the loop relies on
-									// a slot with zero quantity after the filled ones.
-									for (int z = k; inventory_Manager.itemQnt [z + 1] != 0; z++) {
+									// Later slots shift down one place until an empty slot or
+									// slot 12 is reached, keeping filled slots contiguous.
+									for (int z = k; z < 12 && inventory_Manager.itemQnt [z + 1] != 0; z++) {
 										inventory_Manager.itemSlotName [z] = inventory_Manager.itemSlotName [z + 1];
 										inventory_Manager.itemQnt [z] = inventory_Manager.itemQnt [z + 1];
 										inventory_Manager.itemSlotName [z + 1] = null;
@@ -173,7 +172,7 @@ public class TalkQuestActivation : MonoBehaviour {
 								// caso não possua mais o item, reorganiza os slots
 								if (inventory_Manager.itemQnt [k] <= 0) {
 									inventory_Manager.itemSlotName [k] = null;
-									for (int z = k; inventory_Manager.itemQnt [z + 1] != 0; z++) {
+									for (int z = k; z < 12 && inventory_Manager.itemQnt [z + 1] != 0; z++) {
 										inventory_Manager.itemSlotName [z] = inventory_Manager.itemSlotName [z + 1];
 										inventory_Manager.itemQnt [z] = inventory_Manager.itemQnt [z + 1];
 										inventory_Manager.itemSlotName [z + 1] = null;

@@ -97,6 +97,18 @@ public class MainGameWorldTests
     }
 
     [Fact]
+    public void AQuestItemInTheLastSlotOfAFullBagIsTaken()
+    {
+        Play play = Talk(new Play("MainGame").Run("frames 2"), "Quester_1", 4);
+        Inventory_Manager bag = Play.Get<Inventory_Manager>("Manager");
+        for (int i = 1; i <= 12; i++) (bag.itemSlotName[i], bag.itemQnt[i]) = (i == 12 ? "Milk" : "RedLiquor", 1);
+        Talk(play, "Quester_1", 1);
+        Assert.Equal("You brought the milk! Thank you!", play.Print(Line));
+        Assert.Equal((null, 0), (bag.itemSlotName[12], bag.itemQnt[12]));
+        play.NoErrors();
+    }
+
+    [Fact]
     public void AQuestTalkStartedByTouchEndsBackInFreeRoam()
     {
         Play play = new Play("MainGame").Run("frames 2");

@@ -20,7 +20,7 @@ public class CameraFollowNew : MonoBehaviour
         //Get the current scene
         Scene thisScene = SceneManager.GetActiveScene();
         //if you are in MainGame Scene
-        if (thisScene.name.ToString() == "MainGame")
+        if (thisScene.name == "MainGame")
         {
             // These lookups throw if the tagged or named object is absent from the scene.
             player_Transform = GameObject.FindGameObjectWithTag("Player").GetComponent<Transform>();
@@ -29,13 +29,13 @@ public class CameraFollowNew : MonoBehaviour
             game_Manager = GameObject.FindGameObjectWithTag("Manager").GetComponent<Game_Manager>();
         }
         //if you are in MiniGolf Scene
-        else if (thisScene.name.ToString() == "MiniGolf")
+        else if (thisScene.name == "MiniGolf")
         {
             player_Transform = GameObject.FindGameObjectWithTag("Player").GetComponent<Transform>();
             thisTransform = GetComponent<Transform>();
             game_Manager = GameObject.FindGameObjectWithTag("Manager").GetComponent<Game_Manager>();
         }
-		else if (SceneManager.GetActiveScene().name.ToString() == "BouncyBalls") 
+		else if (SceneManager.GetActiveScene().name == "BouncyBalls") 
 		{
 			// BouncyBalls tracks a differently tagged player, and FixedUpdate has no branch for
 			// this scene, so the camera only snaps here once in Start.
@@ -57,7 +57,7 @@ public class CameraFollowNew : MonoBehaviour
         //Get the current scene      
         Scene thisScene = SceneManager.GetActiveScene();
         //if you are in MainGame Scene
-        if (thisScene.name.ToString() == "MainGame")
+        if (thisScene.name == "MainGame")
         {
             // Following happens only in stage 1. In other stages the camera stays where it was
             // left.
@@ -75,7 +75,7 @@ public class CameraFollowNew : MonoBehaviour
             }
         }
         //else if you are in MiniGolf Scene
-        else if (SceneManager.GetActiveScene().name.ToString() == "MiniGolf")
+        else if (SceneManager.GetActiveScene().name == "MiniGolf")
         {
             if (game_Manager.stage == 1)
             {

@@ -160,7 +160,7 @@ public class InputMethod_Manager : MonoBehaviour
     void GetInput(){
 
         //StartMenu
-        if (currentScene.name.ToString() == "StartMenu"){
+        if (currentScene.name == "StartMenu"){
             if (game_Manager.stage == 1){
 
                 if (Input.GetKeyDown(KeyCode.Escape)){
@@ -350,7 +350,7 @@ public class InputMethod_Manager : MonoBehaviour
         }
 
         //MiniGolf
-        else if (currentScene.name.ToString() == "MiniGolf"){
+        else if (currentScene.name == "MiniGolf"){
 
             if (game_Manager.stage == 1){
 
@@ -416,7 +416,7 @@ public class InputMethod_Manager : MonoBehaviour
         }
 
         //BouncyBalls
-        else if (currentScene.name.ToString() == "BouncyBalls"){
+        else if (currentScene.name == "BouncyBalls"){
 
             if (game_Manager.stage == 1){
 
@@ -472,7 +472,7 @@ public class InputMethod_Manager : MonoBehaviour
     void ChangeEventSystemCurrent(){
 
         //StartMenu
-        if (currentScene.name.ToString() == "StartMenu"){
+        if (currentScene.name == "StartMenu"){
             // last_gameStage is updated only inside this block. After a switch to the gamepad,
             // focus is set again even if the stage has not changed.
             if(inputMethod == 3 && game_Manager.stage != last_gameStage)
@@ -515,7 +515,7 @@ public class InputMethod_Manager : MonoBehaviour
         }
 
         //MainGame
-        else if (currentScene.name.ToString() == "MainGame"){
+        else if (currentScene.name == "MainGame"){
             if (inputMethod == 3 && game_Manager.stage != last_gameStage)
             {
                 if (game_Manager.stage == 1){
@@ -589,7 +589,7 @@ public class InputMethod_Manager : MonoBehaviour
         }
 
         //MiniGolf
-        else if (currentScene.name.ToString() == "MiniGolf"){
+        else if (currentScene.name == "MiniGolf"){
             if (inputMethod == 3 && game_Manager.stage != last_gameStage)
             {
                 if (game_Manager.stage == 1)
@@ -625,7 +625,7 @@ public class InputMethod_Manager : MonoBehaviour
         }
 
         //BouncyBalls
-        else if (currentScene.name.ToString() == "BouncyBalls"){
+        else if (currentScene.name == "BouncyBalls"){
             if (inputMethod == 3 && game_Manager.stage != last_gameStage)
             {
                 if (game_Manager.stage == 1){

@@ -32,7 +32,7 @@ public class MapRegion_Controller : MonoBehaviour
     {
         // The object's name must match the ActiveRegion string exactly for this region to be
         // highlighted.
-        if (Teleporter_Manager.ActiveRegion == gameObject.name.ToString())
+        if (Teleporter_Manager.ActiveRegion == gameObject.name)
         {
             thisImage.color = colorEnabled;
         }

@@ -24,7 +24,7 @@ public class MiniGolf_ButtonSelectHole : MonoBehaviour
 
         // The object's name must parse as an integer; with progress 3, holes 1 to 4 stay active
         // and 5 and up are disabled.
-        if (int.Parse(this.gameObject.name.ToString()) > (miniGolf_Progress + 1))
+        if (int.Parse(this.gameObject.name) > (miniGolf_Progress + 1))
         {
             this_Button.interactable = false;
             GetComponentInChildren<Text>().color = disabledColor;

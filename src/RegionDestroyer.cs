@@ -12,7 +12,7 @@ public class RegionDestroyer : MonoBehaviour
     void Start()
     {
         mayDestroy = true;
-        thisRegion = gameObject.name.ToString();
+        thisRegion = gameObject.name;
     }
 
     void Update()

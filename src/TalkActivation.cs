@@ -25,7 +25,7 @@ public class TalkActivation : MonoBehaviour {
 	private void Start(){
 		// The file is chosen by folder, selected language and this object's name, so renaming the
 		// object changes which text is loaded.
-		txtAsset = (TextAsset)Resources.Load ("TextFiles/Talks/" + folder + "/" + Game_Manager.languageSelected + "/" + Game_Manager.languageSelected + "_" + name.ToString ());
+		txtAsset = (TextAsset)Resources.Load ("TextFiles/Talks/" + folder + "/" + Game_Manager.languageSelected + "/" + Game_Manager.languageSelected + "_" + name);
 	}
 
 	void Update(){

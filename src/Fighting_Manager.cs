@@ -803,11 +803,11 @@ public class Fighting_Manager : MonoBehaviour
 
                 // The controller is cleared, the still sprite is set, then the Rhino controller is
                 // loaded, so the animator starts over from the new sprite.
-                playerImage_Animator[2].GetComponent<Animator>().runtimeAnimatorController = null;
+                playerImage_Animator[2].runtimeAnimatorController = null;
 
                 playerImage_SpriteRenderer[2].sprite = rhino_Still_Sprite;
 
-                playerImage_Animator[2].GetComponent<Animator>().runtimeAnimatorController = Resources.Load<RuntimeAnimatorController>("Fighting/Animators/F_FeldonRhino");
+                playerImage_Animator[2].runtimeAnimatorController = Resources.Load<RuntimeAnimatorController>("Fighting/Animators/F_FeldonRhino");
 
                 GameObject newFT = Instantiate(Resources.Load<GameObject>("Fighting/FT/FT_ShieldUpInfinity"));
                 newFT.transform.parent = playerPanel_GameObject[2].transform;
@@ -1368,11 +1368,11 @@ public class Fighting_Manager : MonoBehaviour
 
                 // Same order as the Rhino swap: clear the controller, set the sprite, then load
                 // "F_" plus the name.
-                playerImage_Animator[a].GetComponent<Animator>().runtimeAnimatorController = null;
+                playerImage_Animator[a].runtimeAnimatorController = null;
 
                 playerImage_SpriteRenderer[a].sprite = poss_PlayerSprites[a];
 
-                playerImage_Animator[a].GetComponent<Animator>().runtimeAnimatorController = Resources.Load<RuntimeAnimatorController>("Fighting/Animators/F_" + poss_PlayerNames[a]);
+                playerImage_Animator[a].runtimeAnimatorController = Resources.Load<RuntimeAnimatorController>("Fighting/Animators/F_" + poss_PlayerNames[a]);
                 
                 playerTable_Queue_Image[a].sprite = playerTable_Sprite_Normal;
                 GameObject newFT = Instantiate(Resources.Load<GameObject>("Fighting/FT/FT_Life"));
@@ -1403,7 +1403,7 @@ public class Fighting_Manager : MonoBehaviour
                 }
 
                 enemyPos_GameObject[a].SetActive(true);
-                enemyImage_Animator[a].GetComponent<Animator>().runtimeAnimatorController = Resources.Load<RuntimeAnimatorController>("Fighting/Animators/F_" + enemiesNames[a]);
+                enemyImage_Animator[a].runtimeAnimatorController = Resources.Load<RuntimeAnimatorController>("Fighting/Animators/F_" + enemiesNames[a]);
                 enemyTable_Queue_Image[a].sprite = playerTable_Sprite_Normal;
 
                 GameObject newFT = Instantiate(Resources.Load<GameObject>("Fighting/FT/FT_Life_Enemy"));

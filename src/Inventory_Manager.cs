@@ -405,7 +405,7 @@ public class Inventory_Manager : MonoBehaviour {
 		aromaChickenTimer = 60;
 		aromaChickenInUse = true;
 
-		GameObject Prefab_AromaChicken = Instantiate(Resources.Load<GameObject> ("UI/ItemUsingStats_AromaChicken") as GameObject);
+		GameObject Prefab_AromaChicken = Instantiate(Resources.Load<GameObject> ("UI/ItemUsingStats_AromaChicken"));
 		Prefab_AromaChicken.transform.parent = panel_ItemUsingStats_Transform;
 		Prefab_AromaChicken.GetComponent<RectTransform>().localScale = new Vector3(1,1,1);
 	    }
@@ -497,7 +497,7 @@ public class Inventory_Manager : MonoBehaviour {
 
 		}else if(itemName == "RedLiquor"){
 
-		    GameObject powerUpOutlayPrefab = Instantiate (Resources.Load<GameObject>("Fighting/FT/FT_PowerUp") as GameObject);
+		    GameObject powerUpOutlayPrefab = Instantiate (Resources.Load<GameObject>("Fighting/FT/FT_PowerUp"));
 		    powerUpOutlayPrefab.transform.parent = fighting_Manager.playerPanel_GameObject[charNumber].transform;
 		    powerUpOutlayPrefab.GetComponent<RectTransform>().localScale = new Vector2 (1,1);
 
@@ -512,7 +512,7 @@ public class Inventory_Manager : MonoBehaviour {
 
 		}else if(itemName == "BrownLiquor"){
 
-		    GameObject prefab_DoubleActionOutlay = Instantiate (Resources.Load<GameObject>("Fighting/FT/FT_DoubleAction") as GameObject);
+		    GameObject prefab_DoubleActionOutlay = Instantiate (Resources.Load<GameObject>("Fighting/FT/FT_DoubleAction"));
 		    prefab_DoubleActionOutlay.transform.parent = fighting_Manager.playerPanel_GameObject[charNumber].transform;
 		    prefab_DoubleActionOutlay.GetComponent<RectTransform>().localScale = new Vector2 (1,1);
 
@@ -543,7 +543,7 @@ public class Inventory_Manager : MonoBehaviour {
 
 		}else if(itemName == "BigRedLiquor"){
 
-		    GameObject prefab_PowerUpOutlay = Instantiate (Resources.Load<GameObject>("Fighting/FT/FT_PowerUp") as GameObject);
+		    GameObject prefab_PowerUpOutlay = Instantiate (Resources.Load<GameObject>("Fighting/FT/FT_PowerUp"));
 		    prefab_PowerUpOutlay.transform.parent = fighting_Manager.playerPanel_GameObject[charNumber].transform;
 		    prefab_PowerUpOutlay.GetComponent<RectTransform>().localScale = new Vector2 (1,1);
 
@@ -558,7 +558,7 @@ public class Inventory_Manager : MonoBehaviour {
 
 		}else if(itemName == "BigBrownLiquor"){
 
-		    GameObject prefab_DoubleActionOutlay = Instantiate (Resources.Load<GameObject>("Fighting/FT/FT_DoubleAction") as GameObject);
+		    GameObject prefab_DoubleActionOutlay = Instantiate (Resources.Load<GameObject>("Fighting/FT/FT_DoubleAction"));
 		    prefab_DoubleActionOutlay.transform.parent = fighting_Manager.playerPanel_GameObject[charNumber].transform;
 		    prefab_DoubleActionOutlay.GetComponent<RectTransform>().localScale = new Vector2 (1,1);
 

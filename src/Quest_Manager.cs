@@ -202,13 +202,13 @@ public class Quest_Manager : MonoBehaviour
 
                 // The button takes its quest number before its own Start runs, and Start is where
                 // it reads its texts.
-                GameObject questButton_Instance = Instantiate(Resources.Load<GameObject>("Quests/QuestButton")) as GameObject;
+                GameObject questButton_Instance = Instantiate(Resources.Load<GameObject>("Quests/QuestButton"));
                 questButton_Instance.GetComponent<QuestButton_Controller>().thisQuestNumber = i;
                 questButton_Instance.GetComponent<QuestButton_Controller>().mayStart = true;
                 questButton_Instance.transform.parent = panel_QuestsContent_GameObject.transform;
 
                 // Each quest has its own prefab, named after its number, in Resources.
-                GameObject questPrefab = Instantiate(Resources.Load<GameObject>("Quests/Quests_Prefabs/Quest_" + i)) as GameObject;
+                Instantiate(Resources.Load<GameObject>("Quests/Quests_Prefabs/Quest_" + i));
 
                 image_NoQuest_GameObject.SetActive(false);
             }
@@ -224,12 +224,12 @@ public class Quest_Manager : MonoBehaviour
                 questsRewardsGot_3[i] = PlayerPrefs.GetInt("QuestRewardGot_3_" + i);
                 questsRewardsGot_4[i] = PlayerPrefs.GetInt("QuestRewardGot_4_" + i);
 
-                GameObject questButton_Instance = Instantiate(Resources.Load<GameObject>("Quests/QuestButton")) as GameObject;
+                GameObject questButton_Instance = Instantiate(Resources.Load<GameObject>("Quests/QuestButton"));
                 questButton_Instance.GetComponent<QuestButton_Controller>().thisQuestNumber = i;
                 questButton_Instance.GetComponent<QuestButton_Controller>().mayStart = true;
                 questButton_Instance.transform.parent = panel_QuestsContent_GameObject.transform;
 
-                GameObject questPrefab = Instantiate(Resources.Load<GameObject>("Quests/Quests_Prefabs/Quest_" + i)) as GameObject;
+                Instantiate(Resources.Load<GameObject>("Quests/Quests_Prefabs/Quest_" + i));
 
                 image_NoQuest_GameObject.SetActive(false);
             }
@@ -240,12 +240,12 @@ public class Quest_Manager : MonoBehaviour
     {
         quests_Progress[questNumber] = 1;
 
-        GameObject questButton_Instance = Instantiate(Resources.Load<GameObject>("Quests/QuestButton")) as GameObject;
+        GameObject questButton_Instance = Instantiate(Resources.Load<GameObject>("Quests/QuestButton"));
         questButton_Instance.GetComponent<QuestButton_Controller>().thisQuestNumber = questNumber;
         questButton_Instance.GetComponent<QuestButton_Controller>().mayStart = true;
         questButton_Instance.transform.parent = panel_QuestsContent_GameObject.transform;
 
-        GameObject questPrefab = Instantiate(Resources.Load<GameObject>("Quests/Quests_Prefabs/Quest_" + questNumber)) as GameObject;
+        Instantiate(Resources.Load<GameObject>("Quests/Quests_Prefabs/Quest_" + questNumber));
 
         // The same 200 cut-off as QuestButton_Controller decides between primary and secondary
         // colours and title line.

@@ -8,7 +8,7 @@ public class ButtonStartAdventure : MonoBehaviour
     public Sprite continueSprite;
 
     private Text childText;
-    private ResetAdventure childTextScript;
+    private ResetAdventure resetAdventure;
 
     public Color startColor;
     public Color continueColor;
@@ -26,7 +26,7 @@ public class ButtonStartAdventure : MonoBehaviour
     {
         thisImage = GetComponent<Image>();
         childText = GetComponentInChildren<Text>();
-        childTextScript = resetButton.GetComponent<ResetAdventure>();
+        resetAdventure = resetButton.GetComponent<ResetAdventure>();
     }
 
     void Start()
@@ -54,7 +54,7 @@ public class ButtonStartAdventure : MonoBehaviour
     {
         // A save value of 0, or no saved key, since GetInt then returns 0, shows the start look.
         // Any other value shows continue.
-        if (PlayerPrefs.GetInt(childTextScript.adventureSaveName) == 0)
+        if (PlayerPrefs.GetInt(resetAdventure.adventureSaveName) == 0)
         {
             thisImage.sprite = startSprite;
             childText.text = txtString[txtLineNumberStart];

@@ -100,10 +100,10 @@ public class Char_Follow : MonoBehaviour
     void ChangeOrderInLayer ()
     {
         // Lower sprites draw in front. For example, y = 1.234 gives -123.4, rounded to order -123.
-        float y = transform.position.y * 100 * -1;
+        float posY = transform.position.y * 100 * -1;
 
-        int y2 = Mathf.RoundToInt (y);
+        int intPosY = Mathf.RoundToInt (posY);
 
-        thisSpriteRenderer.sortingOrder = y2;
+        thisSpriteRenderer.sortingOrder = intPosY;
     }
 }

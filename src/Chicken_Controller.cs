@@ -143,11 +143,11 @@ public class Chicken_Controller : MonoBehaviour
     void ChangeOrderInLayer ()
     {
         // Same depth rule as party members: a lower y draws in front.
-        float y = transform.position.y * 100 * -1;
+        float posY = transform.position.y * 100 * -1;
 
-        int y2 = Mathf.RoundToInt (y);
+        int intPosY = Mathf.RoundToInt (posY);
 
-        thisSpriteRenderer.sortingOrder = y2;
+        thisSpriteRenderer.sortingOrder = intPosY;
     }
     
     void OnTriggerEnter2D(Collider2D coll)

@@ -242,8 +242,8 @@ public class Player_Movement : MonoBehaviour
     {
         // Lower objects draw in front: y = 1.234 gives order -123, y = -0.5 gives 50, so the
         // player sorts against other sprites by height.
-        int i = Mathf.RoundToInt(transform.position.y * 100 * -1);
-        thisSpriteRenderer.sortingOrder = i;
+        int intPosY = Mathf.RoundToInt(transform.position.y * 100 * -1);
+        thisSpriteRenderer.sortingOrder = intPosY;
     } 
     
 }
